@@ -46,10 +46,10 @@ public class GameOver : MonoBehaviour
         if (PlayerPrefs.GetString("GameOver") == "LevelComplete")
         {
             StartCoroutine(OnAnim());
-            // Unlocks only when the level just won is the highest unlocked one, so replaying an
-            // earlier level leaves progress alone. For example, Level 4 with UnlockedLevel 4
-            // stores 5.
-            if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level"))
+            // Unlocks only when the level just won is the highest unlocked one and a next level
+            // exists, so replaying an earlier level leaves progress alone. For example, Level 4
+            // with UnlockedLevel 4 stores 5; level 10 is the last.
+            if (PlayerPrefs.GetInt("UnlockedLevel") == PlayerPrefs.GetInt("Level") && PlayerPrefs.GetInt("Level") < 10)
             {
                 PlayerPrefs.SetInt("UnlockedLevel", PlayerPrefs.GetInt("UnlockedLevel") + 1);
             }

@@ -191,16 +191,13 @@ public class HoodScript : MonoBehaviour {
 			if(gameManagerObj.childPassengers.Count!=gameManagerObj.parkingPoints.Count){
 
 				randomNum=UnityEngine.Random.Range(0,gameManagerObj.parkingPoints.Count);
-				if(gameManagerObj.childPassengers.Contains(gameManagerObj.parkingPoints[randomNum])){
-					// Only one retry is made, so the second draw can still be a point already in
-					// childPassengers and it is then added again.
+				// Draws again until the point is not in childPassengers; one exists, since the list
+				// is shorter than parkingPoints here.
+				while(gameManagerObj.childPassengers.Contains(gameManagerObj.parkingPoints[randomNum])){
 					randomNum=UnityEngine.Random.Range(0,gameManagerObj.parkingPoints.Count);
-					gameManagerObj.childPassengers.Add(gameManagerObj.parkingPoints[randomNum]);
-					gameManagerObj.parkingPoints[randomNum].SetActive(true);
-				}else{
-					gameManagerObj.childPassengers.Add(gameManagerObj.parkingPoints[randomNum]);
-					gameManagerObj.parkingPoints[randomNum].SetActive(true);
 				}
+				gameManagerObj.childPassengers.Add(gameManagerObj.parkingPoints[randomNum]);
+				gameManagerObj.parkingPoints[randomNum].SetActive(true);
 			}else{
 				gameManagerObj.childPassengers.Clear();
 				int ChildRandomNum=UnityEngine.Random.Range(0,gameManagerObj.parkingPoints.Count);

@@ -136,12 +136,10 @@ public class VehicleSelection : MonoBehaviour {
         insuficientCash.SetActive(false);
     }
     /// <summary>
-    /// The lock notice is flagged open on every call, even after a successful purchase.
+    /// The lock notice is flagged open only when the purchase fails and the notice shows.
     /// </summary>
     public void UnlockVehicle()
     {
-        isInsuff = true;
-       
         // Indices 1 to 5 map to keys Vehicle2 to Vehicle6. A purchase needs enough earnings and
         // the vehicle still unowned. For example, with 1500 saved and a price of 1000, 500
         // remains.
@@ -192,6 +190,7 @@ public class VehicleSelection : MonoBehaviour {
         }
         else
         {
+            isInsuff = true;
             insuficientCash.SetActive(true);
             iTween.PunchScale(insuficientCash, iTween.Hash("x", 1.5f, "y", 1.5f));
             // The notice stays up for 40 s unless OKFun or Escape closes it first.
@@ -203,7 +202,7 @@ public class VehicleSelection : MonoBehaviour {
     }
     /// <summary>
     /// Rebuilds the buy/play panels from the saved ownership flag of the shown vehicle. Branches
-    /// exist for indices 0 to 4.
+    /// exist for indices 0 to 5; the last serves 4 and 5.
     /// </summary>
     void SetLocks()
     {
@@ -326,9 +325,9 @@ public class VehicleSelection : MonoBehaviour {
                 car_Price[activeObjectIdx].SetActive(false);
             }
         }
-        else if (activeObjectIdx == 4)
+        else if (activeObjectIdx == 4 || activeObjectIdx == 5)
         {
-            if (PlayerPrefs.GetInt("Vehicle5") == 0)
+            if (PlayerPrefs.GetInt("Vehicle" + (activeObjectIdx + 1)) == 0)
             {
                 buyBtn.gameObject.SetActive(true);
                 isLocked = true;
