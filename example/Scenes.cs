@@ -41,7 +41,7 @@ public static class Scenes
 			GameObject level = Ui("level " + (i + 1), null, typeof(Button));
 			level.GetComponent<Button>().interactable = false;
 			Ui("bubble", level, typeof(BubbleFast)).GetComponent<BubbleFast>().enabled = false;
-			Ui("marker", Ui("selection", level));
+			Hide(Ui("marker", Ui("selection", level)));
 			Ui("lock", level);
 			levels.levelsHolder[i] = level.transform;
 		}
@@ -81,7 +81,7 @@ public static class Scenes
 		{
 			GameObject point = Place(new GameObject("parking " + (i + 1)), game.parkingPoint.transform, new Vector3(20, 0, 40 * (i + 1)), 0);
 			Place(new GameObject("sign"), point.transform, Vector3.zero, 0);
-			GameObject passenger = Place(new GameObject("passenger " + (i + 1), typeof(Rigidbody), typeof(Collider), typeof(PassengerEntrance)), point.transform, new Vector3(3, 0, 0), 0);
+			GameObject passenger = Place(new GameObject("passenger" + (i + 1), typeof(Rigidbody), typeof(Collider), typeof(PassengerEntrance)), point.transform, new Vector3(3, 0, 0), 0);
 			passenger.GetComponent<Rigidbody>().isKinematic = true;
 			Place(new GameObject("model", typeof(Animator)), passenger.transform, Vector3.zero, 0);
 			Place(new GameObject("arrow"), point.transform, Vector3.zero, 0);

@@ -58,11 +58,7 @@ namespace UnityEngine
 				Console.WriteLine($"Scene '{name}' is not in the build");
 				return;
 			}
-			objects.ForEach(o => { o.destroyed = true; o.components.ForEach(c => c.destroyed = true); });
-			objects.Clear();
-			invokes.Clear();
-			coroutines.Clear();
-			awake = false;
+			Clear();
 			scene = name;
 			Console.WriteLine($"[scene {name}]");
 			next.build();
@@ -77,9 +73,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void Reset()
 		{
-			objects.Clear();
-			invokes.Clear();
-			coroutines.Clear();
+			Clear();
 			Input.pressed.Clear();
 			pending = scene = null;
 			quit = false;
@@ -89,6 +83,15 @@ namespace UnityEngine
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			Application.internetReachability = NetworkReachability.NotReachable;
 			PlayerPrefs.Reload();
+		}
+
+		static void Clear()
+		{
+			objects.ForEach(o => { o.destroyed = true; o.components.ForEach(c => c.destroyed = true); });
+			objects.Clear();
+			invokes.Clear();
+			coroutines.Clear();
+			awake = false;
 		}
 
 		/// <summary>The key is down during the next frame.</summary>
