@@ -146,8 +146,8 @@ public static class Program
 
 	/// <summary>
 	/// Prints the scene: each active object with its text, a button that is not interactable, a
-	/// switched-off component, a sound source's clip, a light's shadows and its position where not
-	/// zero; then the PlayerPrefs.
+	/// switched-off component, a sound source's clip, a light's shadows, and its position and
+	/// rotation where not zero; then the PlayerPrefs.
 	/// </summary>
 	static void Show()
 	{
@@ -167,6 +167,8 @@ public static class Program
 				};
 			if (o.transform.position.magnitude > 0.001f)
 				line += " at " + o.transform.position;
+			if (o.transform.eulerAngles.magnitude > 0.01f)
+				line += " turned " + o.transform.eulerAngles;
 			Console.WriteLine(line);
 		}
 		Console.WriteLine("PlayerPrefs");

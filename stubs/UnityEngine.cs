@@ -37,8 +37,6 @@ namespace UnityEngine
 				c.gameObject.components.Remove(c);
 			obj.destroyed = true;
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	public class GameObject : Object

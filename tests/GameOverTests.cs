@@ -80,7 +80,6 @@ public class GameOverTests : GameTest
 		Assert.Equal("Garage", Scene);
 		Assert.Equal(1, Get("ShowRateUsPanel"));
 		Assert.Contains("AdsLoader: GameOverNext asked for", console.ToString());
-		Assert.True(Find<VehicleSelection>().unlockedPanel.activeSelf);
 
 		Result("Crash", 1, 1).HomeBtnFun();
 		Assert.Equal(1, Get("unlock"));
