@@ -77,7 +77,7 @@ public class LTDescr
 		passed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		float f = time > 0 ? Mathf.Clamp01(passed / time) : 1;
 		if (pingPong)
-			f = 1 - Math.Abs(Mathf.Repeat(passed / time, 2) - 1);
+			f = Mathf.PingPong(passed / time, 1);
 		else if (spring)
 			f = 1 - (float)Math.Cos(f * 4.5 * Math.PI) * (1 - f) * (1 - f);
 		if (target is not null)

@@ -183,6 +183,7 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Math.Clamp(value, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
+		public static float PingPong(float t, float length) { return length - Math.Abs(Repeat(t, length * 2) - length); }
 
 		/// <summary>
 		/// Lerp that goes the short way round, for angles in degrees.

@@ -78,7 +78,7 @@ public class iTween : MonoBehaviour
 		else
 		{
 			if (pingPong)
-				f = 1 - Math.Abs(Mathf.Repeat(passed / duration, 2) - 1);
+				f = Mathf.PingPong(passed / duration, 1);
 			Vector3 p = local ? transform.localPosition : transform.position;
 			p[axis] = Mathf.Lerp(from, to, f);
 			if (local)
