@@ -29,11 +29,11 @@ public class iTween : MonoBehaviour
 	static iTween Add(GameObject target, Hashtable args)
 	{
 		iTween tween = target.AddComponent<iTween>();
-		tween.duration = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1;
+		tween.duration = Get(args, "time", 1);
 		return tween;
 	}
 
-	static float Get(Hashtable args, string key) { return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : 0; }
+	static float Get(Hashtable args, string key, float unset = 0) { return args.ContainsKey(key) ? Convert.ToSingle(args[key]) : unset; }
 
 	/// <summary>
 	/// Moves along the axis given by the key x, y or z to its value, linearly; "islocal" moves the
