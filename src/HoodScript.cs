@@ -126,14 +126,14 @@ public class HoodScript : MonoBehaviour {
 
 	/// <summary>
 	/// Advances to the next message and wraps to index 1, not 0, so the opening message is shown
-	/// only once. With 4 messages the order is 0,1,2,3,1,2,3...
+	/// only once (to 0 when there is only one). With 4 messages the order is 0,1,2,3,1,2,3...
 	/// </summary>
 	void DisplayMessages(){
 		messagesCounter++;
 		if(messagesCounter<messages.Length){
 			infomessages.Typer(messages[messagesCounter],0.25f);
 		}else{
-			messagesCounter=1;
+			messagesCounter=messages.Length>1?1:0;
 			infomessages.Typer(messages[messagesCounter],0.25f);
 		}
 	}

@@ -124,7 +124,6 @@ public class MainManager : MonoBehaviour {
 	}
 	//This is for visiting the Privacy Policy page
 	public void OnPrivacyPolicyVisit(){
-		isPrivacyPolicy=false;
 		Application.OpenURL ("https://privacy.example/policy");
 	}
 

@@ -79,9 +79,9 @@ public class PassengerControllerScript : MonoBehaviour {
 
 			passenger.transform.Translate(0,0,Time.deltaTime*speedofTranslation);
 
-			// Re-queued every frame while parked, so DisableTarget runs many times; it clears
-			// isvehicleParked, which stops further queuing.
-			Invoke ("DisableTarget", 5f);
+			// Queued once per parking; DisableTarget clears isvehicleParked when it runs.
+			if(!IsInvoking ("DisableTarget"))
+				Invoke ("DisableTarget", 5f);
 		}
 	}
 

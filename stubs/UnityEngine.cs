@@ -201,6 +201,7 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Host.coroutines.RemoveAll(c => c.routine == routine); }
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Call { owner = this, method = methodName, due = Host.clock + time }); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(c => c.owner == this && c.method == methodName); }
+		public bool IsInvoking(string methodName) { return Host.invokes.Exists(c => c.owner == this && c.method == methodName); }
 		public static void print(object message) { Console.WriteLine(message); }
 	}
 

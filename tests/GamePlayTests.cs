@@ -175,6 +175,11 @@ public class GamePlayTests : GameTest
 		Assert.False(point.activeSelf || walk.isvehicleParked);
 		Assert.Equal(walk.temporaryPosition.x, passenger.localPosition.x, 3);
 		Assert.True(passenger.GetComponent<Rigidbody>().isKinematic);
+
+		GameObject next = Accept();
+		walk.isvehicleParked = true;
+		Wait(1);
+		Assert.True(next.activeSelf && walk.isvehicleParked);
 	}
 
 	[Fact]
