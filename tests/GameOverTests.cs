@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 23 to 25: the results screen, its outcomes, unlock rule and buttons.</summary>
+/// <summary>The results screen, its outcomes, unlock rule and buttons.</summary>
 public class GameOverTests : GameTest
 {
 	GameOver Result(string outcome, int level, int unlocked)
@@ -14,7 +14,7 @@ public class GameOverTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_ACompletedLevelUnlocksTheNextAndAddsTheEarning()
+	public void ACompletedLevelUnlocksTheNextAndAddsTheEarning()
 	{
 		Set("TotalEarning", 50);
 		Set("Earning", 120);
@@ -73,7 +73,7 @@ public class GameOverTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_ResultButtonsLoadTheirScenes()
+	public void ResultButtonsLoadTheirScenes()
 	{
 		Result("Crash", 1, 1).NextBtnFun();
 		Frame();
@@ -96,7 +96,7 @@ public class GameOverTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_VehicleInfoCopiesEveryDetail()
+	public void VehicleInfoCopiesEveryDetail()
 	{
 		VehicleInfo source = new VehicleInfo { name = "Cab", price = 1000, stars = 3, handling = 4, control = 5, fuel = 6, speed = 7, acceleration = 8 };
 		VehicleInfo copy = new VehicleInfo();

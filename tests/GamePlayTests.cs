@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5, 13 to 22: the driving level's set-up, calls, timers, passengers, pause and end.</summary>
+/// <summary>The driving level's set-up, calls, timers, passengers, pause and end.</summary>
 public class GamePlayTests : GameTest
 {
 	HoodScript hood;
@@ -23,7 +23,7 @@ public class GamePlayTests : GameTest
 	bool Ringing { get { return hood.phoneButton.interactable && hood.phoneCallSource.activeSelf && hood.phoneButton.GetComponent<BubbleFast>().enabled; } }
 
 	[Fact]
-	public void Job13_TheChosenVehicleStandsAtTheLevelsSpawnAndSettingsApply()
+	public void TheChosenVehicleStandsAtTheLevelsSpawnAndSettingsApply()
 	{
 		Set("Vehicle", 2);
 		Set("Sound", 1);
@@ -47,7 +47,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_InfoMessagesTypeAndCycleFromTheSecond()
+	public void InfoMessagesTypeAndCycleFromTheSecond()
 	{
 		Play();
 		UnityEngine.UI.Text info = hood.infomessages.GetComponent<UnityEngine.UI.Text>();
@@ -64,7 +64,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_ThePhoneRingsAndIsAnsweredDeclinedOrAccepted()
+	public void ThePhoneRingsAndIsAnsweredDeclinedOrAccepted()
 	{
 		Play();
 		Wait(6.9f);
@@ -104,7 +104,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_APassengerNotPickedUpInTimeIsMissed()
+	public void APassengerNotPickedUpInTimeIsMissed()
 	{
 		Play();
 		Wait(7.1f);
@@ -127,7 +127,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_APassengerNotDroppedInTimeIsLost()
+	public void APassengerNotDroppedInTimeIsLost()
 	{
 		Play();
 		GameObject point = Accept();
@@ -148,7 +148,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_ThePassengerWalksToTheDoorThenToTheDestination()
+	public void ThePassengerWalksToTheDoorThenToTheDestination()
 	{
 		Play();
 		GameObject point = Accept();
@@ -183,7 +183,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_PauseResumeMenuAndRestart()
+	public void PauseResumeMenuAndRestart()
 	{
 		Play();
 		AudioSource music = Camera.main.GetComponent<AudioSource>();
@@ -233,7 +233,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_RadioCyclesAndButtonsPlayTheirSounds()
+	public void RadioCyclesAndButtonsPlayTheirSounds()
 	{
 		Play();
 		AudioSource radio = Camera.main.GetComponent<AudioSource>();
@@ -265,7 +265,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_TheLevelEndsCompleteOrCrashed()
+	public void TheLevelEndsCompleteOrCrashed()
 	{
 		Set("Earning", 7);
 		Play();
@@ -285,7 +285,7 @@ public class GamePlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_CameraShakesOncePerLoadAndPropsMove()
+	public void CameraShakesOncePerLoadAndPropsMove()
 	{
 		Play();
 		CameraShakerOnGas gas = Find<CameraShakerOnGas>();

@@ -3,14 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 5, 8 to 12: the Garage's levels, vehicles, panels and camera, with their rules.</summary>
+/// <summary>The Garage's levels, vehicles, panels and camera, with their rules.</summary>
 public class GarageTests : GameTest
 {
 	static bool Marked(Transform level) { return level.GetChild(1).GetChild(0).gameObject.activeSelf; }
 	static bool Open(Transform level) { return level.GetComponent<Button>().interactable && !level.GetChild(2).gameObject.activeSelf; }
 
 	[Fact]
-	public void Job08_UnlockedLevelsOpenAndOnlyThoseArePlayed()
+	public void UnlockedLevelsOpenAndOnlyThoseArePlayed()
 	{
 		LevelSelection levels = Load<LevelSelection>("Garage");
 		Assert.Equal(1, Get("UnlockedLevel"));
@@ -33,7 +33,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_BrowsingShowsOneVehicleAndItsLockState()
+	public void BrowsingShowsOneVehicleAndItsLockState()
 	{
 		Set("TotalEarning", 70);
 		Set("Vehicle3", 1);
@@ -82,7 +82,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_BuyingTakesThePriceOrShowsTheNotice()
+	public void BuyingTakesThePriceOrShowsTheNotice()
 	{
 		Set("TotalEarning", 1500);
 		VehicleSelection cars = Load<VehicleSelection>("Garage");
@@ -125,7 +125,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_PlayFromTheGarage()
+	public void PlayFromTheGarage()
 	{
 		Set("unlock", 1);
 		VehicleSelection cars = Load<VehicleSelection>("Garage");
@@ -198,7 +198,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_GarageCameraGlidesToItsPointAndHoldsAtTheEnds()
+	public void GarageCameraGlidesToItsPointAndHoldsAtTheEnds()
 	{
 		CamLerp cam = Load<CamLerp>("Garage");
 		cam.OnNext();

@@ -3,11 +3,11 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 7: Splash and the main menu, with the back-key chain they rest on.</summary>
+/// <summary>Splash and the main menu, with the back-key chain they rest on.</summary>
 public class MenuTests : GameTest
 {
 	[Fact]
-	public void Job01_SplashGoesToMainMenuByItself()
+	public void SplashGoesToMainMenuByItself()
 	{
 		Console.SetIn(new StringReader("show\n"));
 		Program.Main();
@@ -16,7 +16,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_PrivacyConsentIsAskedUntilAccepted()
+	public void PrivacyConsentIsAskedUntilAccepted()
 	{
 		MainManager menu = Load<MainManager>("MainMenu");
 		Assert.True(menu.privacyPolicyPanel.activeSelf);
@@ -49,7 +49,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_PanelsOpenAndCloseAndEscapeClosesTheOpenOne()
+	public void PanelsOpenAndCloseAndEscapeClosesTheOpenOne()
 	{
 		Set("TotalEarning", 250);
 		MainManager menu = Load<MainManager>("MainMenu");
@@ -96,7 +96,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_PlayAsksForTheAdAndLoadsTheGarage()
+	public void PlayAsksForTheAdAndLoadsTheGarage()
 	{
 		MainManager menu = Load<MainManager>("MainMenu");
 		menu.OnPlay();
@@ -107,7 +107,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_FreeCashVideoOfflineShowsTheNoticeOnlineAsksTheAd()
+	public void FreeCashVideoOfflineShowsTheNoticeOnlineAsksTheAd()
 	{
 		MainManager menu = Load<MainManager>("MainMenu");
 		menu.OnWatchVideo();
@@ -122,7 +122,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_PurchasesAnswerUnpaidAndGrantNothing()
+	public void PurchasesAnswerUnpaidAndGrantNothing()
 	{
 		Load<MainManager>("MainMenu").OnPurchase("cash_1000");
 		Load<LevelSelection>("Garage").OnPurchase("all_vehicles");
@@ -133,7 +133,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_RateUsOpensTheStorePage()
+	public void RateUsOpensTheStorePage()
 	{
 		Load<MainManager>("MainMenu").OnRateUS();
 		Load<GameOver>("Game Over").OnRateUS();
