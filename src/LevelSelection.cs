@@ -88,7 +88,7 @@ public class LevelSelection : MonoBehaviour
 
         // Marks the highest unlocked level, e.g. UnlockedLevel 3 marks element 2.
         levelsHolder[unlockLevelNum-1].transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
-        levelsHolder[unlockLevelNum-1].transform.GetChild(0).gameObject.GetComponent<BubbleFast>().enabled = transform;
+        levelsHolder[unlockLevelNum-1].transform.GetChild(0).gameObject.GetComponent<BubbleFast>().enabled = true;
 
     }
 
