@@ -200,10 +200,9 @@ public class HoodScript : MonoBehaviour {
 				gameManagerObj.parkingPoints[randomNum].SetActive(true);
 			}else{
 				gameManagerObj.childPassengers.Clear();
-				int ChildRandomNum=UnityEngine.Random.Range(0,gameManagerObj.parkingPoints.Count);
-				randomNum=ChildRandomNum;
-				gameManagerObj.childPassengers.Add(gameManagerObj.parkingPoints[ChildRandomNum]);
-				gameManagerObj.parkingPoints[ChildRandomNum].SetActive(true);
+				randomNum=UnityEngine.Random.Range(0,gameManagerObj.parkingPoints.Count);
+				gameManagerObj.childPassengers.Add(gameManagerObj.parkingPoints[randomNum]);
+				gameManagerObj.parkingPoints[randomNum].SetActive(true);
 
 			}
 			// Child 1 of a parking point is the passenger; child 0 and child 2 are switched when
@@ -315,7 +314,7 @@ public class HoodScript : MonoBehaviour {
 					passengerDropTime.GetComponent<bubbleEffect>().enabled=true;
 					passengerDropTime.GetComponent<Text>().color=Color.red;
 					if(passengerTime<=0){
-						MakeDecionOnPassengerMissed();
+						MakeDecisionOnPassengerMissed();
 
 						Invoke("DisplayMessages",1f);
 						Invoke("StartCall",10f);
@@ -390,7 +389,7 @@ public class HoodScript : MonoBehaviour {
 	/// Same clean-up as the pick-up timeout but for the drop timer: hides the point, restores child
 	/// 0, hides child 2 and resets the label.
 	/// </summary>
-	void MakeDecionOnPassengerMissed(){
+	void MakeDecisionOnPassengerMissed(){
 		gameManagerObj.parkingPoints[randomNum].gameObject.SetActive(false);
 		gameManagerObj.parkingPoints[randomNum].transform.GetChild(0).gameObject.SetActive(true);
 		gameManagerObj.parkingPoints[randomNum].transform.GetChild(2).gameObject.SetActive(false);
