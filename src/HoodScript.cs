@@ -305,14 +305,14 @@ public class HoodScript : MonoBehaviour {
 			if(picDone){
 				passengerTime-=Time.deltaTime;
 				// The cast truncates, so 10.9 seconds shows as "10 sec to Drop".
-				passengerDropTime.GetComponent<Text>().text=(int)passengerTime+" sec to Drop";
+				passengerDropTime.text=(int)passengerTime+" sec to Drop";
 
 
 				// Under 11 seconds the label pulses red, which is the last ten whole seconds
 				// shown.
 				if(passengerTime<11){
 					passengerDropTime.GetComponent<bubbleEffect>().enabled=true;
-					passengerDropTime.GetComponent<Text>().color=Color.red;
+					passengerDropTime.color=Color.red;
 					if(passengerTime<=0){
 						MakeDecisionOnPassengerMissed();
 
@@ -336,7 +336,7 @@ public class HoodScript : MonoBehaviour {
 
 				if(mytime<11){
 					timeText.GetComponent<bubbleEffect>().enabled=true;
-					timeText.GetComponent<Text>().color=Color.red;
+					timeText.color=Color.red;
 					if(mytime<=0){
 						// Stops the pulse tween through the static bubbleEffect.instance, which is
 						// assumed to be this label's effect.
@@ -347,8 +347,8 @@ public class HoodScript : MonoBehaviour {
 						gameManagerObj.parkingPoints[randomNum].transform.GetChild(0).gameObject.SetActive(true);
 						gameManagerObj.parkingPoints[randomNum].transform.GetChild(2).gameObject.SetActive(false);
 
-						timeText.GetComponent<Text>().color=Color.white;
-						timeText.GetComponent<Text>().text="00:00 sec";
+						timeText.color=Color.white;
+						timeText.text="00:00 sec";
 
 						Invoke("DisplayMessages",1f);
 						Invoke("StartCall",10f);
@@ -395,8 +395,8 @@ public class HoodScript : MonoBehaviour {
 		gameManagerObj.parkingPoints[randomNum].transform.GetChild(2).gameObject.SetActive(false);
 		LeanTween.cancel(bubbleEffect.instance.id);
 		passengerDropTime.GetComponent<bubbleEffect>().enabled=false;
-		passengerDropTime.GetComponent<Text>().color=Color.white;
-		passengerDropTime.GetComponent<Text>().text="00:00 sec";
+		passengerDropTime.color=Color.white;
+		passengerDropTime.text="00:00 sec";
 	}
 
 	//Pause menu for the game
@@ -489,7 +489,7 @@ public class HoodScript : MonoBehaviour {
 	}
 
 	public void ResetPassengerTimeText(){
-		passengerDropTime.GetComponent<Text>().color=Color.white;
+		passengerDropTime.color=Color.white;
 		passengerDropTime.transform.localScale=new Vector3(1,1,1);
 		iTween.Stop(passengerDropTime.gameObject);
 	}

@@ -10,7 +10,7 @@ public class PassengerEntrance : MonoBehaviour {
 	/// </summary>
 	private void OnTriggerEnter(Collider other) {
 		
-		if(other.GetComponent<Collider>().tag=="Back Door"){
+		if(other.tag=="Back Door"){
 			PassengerControllerScript.instance.passenger.transform.gameObject.SetActive(false);
 			PassengerControllerScript.instance.isVehicleArrive=false;
 
