@@ -152,12 +152,12 @@ public class GameOver : MonoBehaviour
     {
         yield return new WaitForSeconds(.5f);
         // The tweens ignore time scale, but the waits between them do not.
-        LeanTween.move(header.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(header.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(midshine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(mideshine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(midshine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(mideshine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(shine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(shine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
 
         yield return new WaitForSeconds(.5f);
         // Activated before the punch, because iTween animates through a component on the target,
@@ -171,9 +171,9 @@ public class GameOver : MonoBehaviour
 
 
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(restart.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(home.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(next.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(restart.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(home.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(next.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
     }
 
     /// <summary>
@@ -184,12 +184,12 @@ public class GameOver : MonoBehaviour
     {
         print("fail");
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(f_header.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(f_header.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(f_midshine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(f_mideshine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(f_midshine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(f_mideshine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(f_shine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(f_shine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
 
         yield return new WaitForSeconds(.5f);
         f_earn.SetActive(true);
@@ -201,9 +201,9 @@ public class GameOver : MonoBehaviour
 
 
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(restart.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(home.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(next.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(restart.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(home.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(next.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
     }
 
     /// <summary>
@@ -212,12 +212,12 @@ public class GameOver : MonoBehaviour
     IEnumerator OnAnimtime()
     {
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(t_header.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(t_header.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(t_midshine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(t_mideshine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(t_midshine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(t_mideshine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(t_shine.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(t_shine.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
 
         yield return new WaitForSeconds(.5f);
         t_earn.SetActive(true);
@@ -229,9 +229,9 @@ public class GameOver : MonoBehaviour
 
 
         yield return new WaitForSeconds(.5f);
-        LeanTween.move(restart.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(home.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
-        LeanTween.move(next.GetComponent<RectTransform>(), new Vector3(0, 0, 0), .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(restart.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(home.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
+        LeanTween.move(next.GetComponent<RectTransform>(), Vector3.zero, .4f).setEaseSpring().setIgnoreTimeScale(true);
     }
 
     public void OnRateUS()

@@ -322,7 +322,7 @@ public class HoodScript : MonoBehaviour {
 						picDone=false;
 						callYesButton.gameObject.SetActive(false);
 						callNoButton.gameObject.SetActive(false);
-						LeanTween.move (passengerlost.GetComponent<RectTransform> (), new Vector3 (0, 0, 0), 1f).setEaseSpring().setIgnoreTimeScale(true);
+						LeanTween.move (passengerlost.GetComponent<RectTransform> (), Vector3.zero, 1f).setEaseSpring().setIgnoreTimeScale(true);
 						Invoke("Goaway1",2f);
 					}
 				}
@@ -357,7 +357,7 @@ public class HoodScript : MonoBehaviour {
 						// Clearing isCallDone stops the timeout handling from repeating every
 						// frame.
 						isCallDone=false;
-						LeanTween.move (passengermissed.GetComponent<RectTransform> (), new Vector3 (0, 0, 0), 1f).setEaseSpring().setIgnoreTimeScale(true);
+						LeanTween.move (passengermissed.GetComponent<RectTransform> (), Vector3.zero, 1f).setEaseSpring().setIgnoreTimeScale(true);
 						Invoke("Goaway",2f);
 					}
 				}
@@ -490,7 +490,7 @@ public class HoodScript : MonoBehaviour {
 
 	public void ResetPassengerTimeText(){
 		passengerDropTime.color=Color.white;
-		passengerDropTime.transform.localScale=new Vector3(1,1,1);
+		passengerDropTime.transform.localScale=Vector3.one;
 		iTween.Stop(passengerDropTime.gameObject);
 	}
 
