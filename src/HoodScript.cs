@@ -161,7 +161,7 @@ public class HoodScript : MonoBehaviour {
 	public void ReceiveCall(int num){
 		if(num==1){
 			CancelInvoke("DisplayMessages");
-			// This typing is immediately replaced by the call message two lines below.
+			// This typing is immediately replaced by the call message typed below.
 			infomessages.Typer(messages[messagesCounter],0.25f);
 			phoneButton.transform.GetChild(0).gameObject.SetActive (false);
 			phoneButton.interactable=false;
